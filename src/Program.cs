@@ -54,13 +54,13 @@ namespace InstallStarter
             }
             foreach (string subfolder in Subfolders)
             {
-                string SUIfile = Path.Combine(subfolder, "Cytador Installation Updater.exe");
+                string updaterFile = Path.Combine(subfolder, "Cytador Installation Updater.exe");
                 string setupfile = Path.Combine(subfolder, "Setup.exe");
                 // The updater in any folder wins at once; otherwise the last folder holding
                 // Setup.exe is kept, since later matches overwrite Output.
-                if (File.Exists(SUIfile))
+                if (File.Exists(updaterFile))
                 {
-                    return SUIfile;
+                    return updaterFile;
                 }
                 else if (File.Exists(setupfile))
                 {
